@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 using Intuit.FenriVex.TaxCenter.UI.Properties;
 using Intuit.FenriVex.UI.CustomControls;
+using Intuit.FenriVex.UI.InterOpUtils;
 using static Intuit.FenriVex.UI.InterOpUtils.Operations;
 using System.Globalization;
 using Intuit.FenriVex.UTM;

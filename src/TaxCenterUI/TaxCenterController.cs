@@ -33,6 +33,16 @@ namespace TaxCenterUI
             REFRESH = 5001,
             RESIZE = 5002,
         }
+
+        /// <summary>
+        /// Command ids that the controller's widgets send to the host through ExecuteCommand.
+        /// </summary>
+        internal static class ControllerCommands
+        {
+            public const int eLaunchOnlineExperience = 101;
+            public const int eLaunchSalesTaxCodeEditor = 102;
+            public const int eLaunchTaxItemEditor = 103;
+        }
         #endregion Enum:
         #region Widget Specific Section:
 

@@ -1255,7 +1255,7 @@ namespace TaxCenterUI
                     // populate the area above the return table
                     m_TaxReturnTitleLabel.Text =
                         String.Format(Resources.TAX_RETURN_TABLE_TITLE_FORMAT,
-                                      agency.Return.Description);
+                                      agency.Name, agency.Return.Description);
                     // populate the return table header
                     m_TaxReturnLineNameColumn.HeaderText = agency.Return.LinePrefix;
 

@@ -1,5 +1,5 @@
 using System;
-using Intuit.FenriVex.TaxCenter.UI;
+using Properties = Intuit.FenriVex.TaxCenter.UI.Properties;
 using System.Collections.Generic;
 
 namespace Intuit.FenriVex.UTM

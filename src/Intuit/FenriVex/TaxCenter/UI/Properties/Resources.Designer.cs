@@ -765,6 +765,17 @@ namespace Intuit.FenriVex.TaxCenter.UI.Properties
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to {0} (Purchases).
+        /// </summary>
+        internal static string TAX_ON_PURCHASES_ITEM_FORMAT
+        {
+            get
+            {
+                return ResourceManager.GetString("TAX_ON_PURCHASES_ITEM_FORMAT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Used for purchased taxable items consumed internally (you pay the tax and don&apos;t charge tax).
         /// </summary>
         internal static string TAX_ON_PURCHASES_INTERNAL_USE
@@ -875,7 +886,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.Properties
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to To view, add, or edit taxable {0}&apos;s go to Lists and choose {1} from the Item list menu.&lt;br/&gt;&lt;br&gt;To view, add, create or edit {0}&apos;s go to Lists and choose {1} from the Item list menu.&lt;br&gt;&lt;br&gt;To view check register, go to Company Navigator and choose Chart of Accounts.&lt;br&gt;&lt;br&gt;.
+        ///   Looks up a localized string similar to Use {0} Register.
         /// </summary>
         internal static string USE_ACCOUNT_REGISTER_FORMAT
         {

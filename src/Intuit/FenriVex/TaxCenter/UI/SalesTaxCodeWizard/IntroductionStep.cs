@@ -7,17 +7,12 @@ using System.Windows.Forms;
 
 using Intuit.FenriVex.UI.CustomControls;
 using Intuit.FenriVex.UI.CustomControls.Wizard;
-using Intuit.FenriVex.UI.Theming;
 using Intuit.FenriVex.UTM;
 using Intuit.FenriVex.TaxCenter.UI.Properties;
 
-using Trace=Intuit.FenriVex.UI.InterOpUtils.Trace;
 using Operations = Intuit.FenriVex.UI.InterOpUtils.Operations;
-using UserPrefs = Intuit.FenriVex.UI.InterOpUtils.UserPrefs;
 using RadioButton = Intuit.FenriVex.UI.CustomControls.RadioButton;
 using Intuit.FenriVex.UI.InterOpUtils;
-using Intuit.FenriVex.IAL;
-using Intuit.FenriVex.UTM.Interfaces;
 
 namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
 {

@@ -7,7 +7,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
     /// Holds wizard state shared across steps. Callers read and replace the dictionaries through
     /// the properties, so other holders may see the same dictionary objects.
     /// </summary>
-    public class WizardDataStorage
+    internal class WizardDataStorage
     {
         private SalesTaxCode m_SelectedTaxCode = null;
         private SalesTaxAgency m_SelectedAgency = null;

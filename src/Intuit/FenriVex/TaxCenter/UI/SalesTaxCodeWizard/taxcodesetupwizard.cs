@@ -9,7 +9,6 @@ using System.Xml.Xsl;
 using Intuit.FenriVex.UI.CustomControls;
 using Intuit.FenriVex.UI.CustomControls.Wizard;
 using Intuit.FenriVex.UI.InterOpUtils;
-using Intuit.FenriVex.UI.Utils;
 using Intuit.FenriVex.UTM;
 
 namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard

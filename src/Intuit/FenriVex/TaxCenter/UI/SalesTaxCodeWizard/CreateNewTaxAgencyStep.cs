@@ -1,0 +1,8 @@
+using Intuit.FenriVex.UI.CustomControls.Wizard;
+
+namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
+{
+    internal class CreateNewTaxAgencyStep : StepPanel
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
+{
+    internal class EnterPurchasesRateStep : EnterNewTaxRateStep
+    {
+    }
+}

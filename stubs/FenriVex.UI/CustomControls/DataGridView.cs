@@ -1,0 +1,125 @@
+// Stand-in for the maker's custom grid: column sizing and a message shown over an empty grid.
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Intuit.FenriVex.UI.CustomControls
+{
+    public class DataGridView : System.Windows.Forms.DataGridView
+    {
+        private System.Windows.Forms.Label m_MessageLabel;
+
+        /// <summary>
+        /// When set, Tab leaves the grid instead of moving between its cells.
+        /// </summary>
+        public bool DisableTabWithinControl
+        {
+            get { return StandardTab; }
+            set { StandardTab = value; }
+        }
+
+        /// <summary>
+        /// Sizes each column that is not sized by the grid to its content, then widens the last
+        /// such column so the columns fill the grid.
+        /// </summary>
+        public void AutoSizeColumnsToContentThenTableWidth()
+        {
+            int total = 0;
+            DataGridViewColumn last = null;
+            foreach (DataGridViewColumn column in Columns)
+            {
+                if (!column.Visible)
+                {
+                    continue;
+                }
+                if (DataGridViewAutoSizeColumnMode.None == column.InheritedAutoSizeMode)
+                {
+                    column.Width = System.Math.Max(column.MinimumWidth,
+                        column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true));
+                    last = column;
+                }
+                total += column.Width;
+            }
+
+            int available = ClientSize.Width - 2 - (RowHeadersVisible ? RowHeadersWidth : 0);
+            foreach (Control child in Controls)
+            {
+                if (child is VScrollBar && child.Visible)
+                {
+                    available -= child.Width;
+                }
+            }
+            if (null != last && total < available)
+            {
+                last.Width += available - total;
+            }
+        }
+
+        /// <summary>
+        /// Shows the message in the grid's empty area until ClearMessage.
+        /// </summary>
+        public void DisplayMessage(string message)
+        {
+            if (null == m_MessageLabel)
+            {
+                m_MessageLabel = new System.Windows.Forms.Label();
+                m_MessageLabel.TextAlign = ContentAlignment.MiddleCenter;
+                m_MessageLabel.BackColor = BackgroundColor;
+                m_MessageLabel.ForeColor = SystemColors.GrayText;
+                Controls.Add(m_MessageLabel);
+            }
+            m_MessageLabel.Text = message;
+            PlaceMessage();
+            m_MessageLabel.Visible = true;
+            m_MessageLabel.BringToFront();
+        }
+
+        public void ClearMessage()
+        {
+            if (null != m_MessageLabel)
+            {
+                m_MessageLabel.Visible = false;
+                m_MessageLabel.Text = string.Empty;
+            }
+        }
+
+        protected override DataGridViewRowCollection CreateRowsInstance()
+        {
+            return new RowCollection(this);
+        }
+
+        /// <summary>
+        /// Fills a new row's cells before the row joins the grid, so that handlers of the events
+        /// its arrival raises see its values.
+        /// </summary>
+        private class RowCollection : DataGridViewRowCollection
+        {
+            public RowCollection(System.Windows.Forms.DataGridView grid)
+                : base(grid)
+            {
+            }
+
+            public override int Add(params object[] values)
+            {
+                DataGridViewRow row = (DataGridViewRow)DataGridView.RowTemplate.Clone();
+                row.CreateCells(DataGridView, values);
+                return Add(row);
+            }
+        }
+
+        protected override void OnResize(System.EventArgs e)
+        {
+            base.OnResize(e);
+            PlaceMessage();
+        }
+
+        private void PlaceMessage()
+        {
+            if (null != m_MessageLabel)
+            {
+                int top = ColumnHeadersVisible ? ColumnHeadersHeight : 0;
+                m_MessageLabel.Bounds = new Rectangle(1, top + 1,
+                    System.Math.Max(0, ClientSize.Width - 2), System.Math.Max(0, ClientSize.Height - top - 2));
+            }
+        }
+    }
+}
