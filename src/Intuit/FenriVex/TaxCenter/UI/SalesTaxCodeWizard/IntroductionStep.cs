@@ -161,9 +161,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
             else
             {
                 response = Resources.ERR_MSG_NO_FLOW_SELECTED;
-                // The first flow button is reported as the invalid control, so the error points at
-                // the top of the option group.
-                invalidControl = m_AddProvicialTaxFlowRadioButton;
+                // No invalid control is reported: a flow button that gets the focus checks itself.
             }
             return success;
         }
