@@ -49,6 +49,7 @@ namespace TaxCenterUI.Tests
         [InlineData("<permissions><provincial_taxes access=\"true\"/><change_tax_rate access=\"false\"/><new_sales_tax_code access=\"true\"/>" +
             "<new_agency_and_sales_tax_code access=\"true\"/></permissions>", null, "TFTT")]
         [InlineData(AllowAll, "<SalesTaxConfiguration/>", "TFFT")]
+        [InlineData(AllowAll, "<SalesTaxConfiguration><SalesTaxCodes><SalesTaxCode Id=\"1\" Name=\"H\" IsHidden=\"true\"/></SalesTaxCodes></SalesTaxConfiguration>", "TFFT")]
         public void Open_ShowsIntroductionWithFlowsEnabledByPermissionsAndData(string permissions, string data, string enabled)
         {
             m_App.Permissions = permissions;

@@ -58,6 +58,7 @@ namespace Intuit.FenriVex.UI.CustomControls.Wizard
             button.AutoSize = true;
             button.Enabled = false;
             button.Click += click;
+            button.TabIndex = 10 - parent.Controls.Count;
             parent.Controls.Add(button);
         }
     }

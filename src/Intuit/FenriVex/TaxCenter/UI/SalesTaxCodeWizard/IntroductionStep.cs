@@ -90,9 +90,9 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
                 m_AddProvicialTaxExampleLabel.Enabled = m_AddProvicialTaxFlowRadioButton.Enabled;
 
                 // Determine if user has permission to ChangeRateOfExistingTaxFlow
-                m_ChangeRateOfExistingTaxFlowRadioButton.Enabled = taxCodeWizard.UserHasPermissionForFlow(TaxCodeSetupWizard.WizardFlows.ChangeRateOfExistingTaxFlow) && taxCodeWizard.SalesTaxInfo.SalesTaxCodes.Count != 0;
-                // This flow needs the permission and at least one existing sales tax code. With an
-                // empty code list the option stays disabled.
+                m_ChangeRateOfExistingTaxFlowRadioButton.Enabled = taxCodeWizard.UserHasPermissionForFlow(TaxCodeSetupWizard.WizardFlows.ChangeRateOfExistingTaxFlow) && new List<SalesTaxCode>(taxCodeWizard.SalesTaxInfo.SalesTaxCodes.Values).Exists(code => !code.IsHidden);
+                // This flow needs the permission and at least one visible sales tax code. With no
+                // visible code the option stays disabled.
                 m_ChangeRateOfExistingTaxExampleLabel.Enabled = m_ChangeRateOfExistingTaxFlowRadioButton.Enabled;
 
                 // Determine if user has permission to AddAnotherRateForExistingTaxFlow
