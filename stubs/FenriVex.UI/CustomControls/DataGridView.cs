@@ -1,4 +1,5 @@
-// Stand-in for the maker's custom grid: column sizing and a message shown over an empty grid.
+// Stand-in for the maker's custom grid: column sizing, a message shown over an empty grid, and check
+// box cells that keep their TrueValue and FalseValue.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -103,6 +104,57 @@ namespace Intuit.FenriVex.UI.CustomControls
                 DataGridViewRow row = (DataGridViewRow)DataGridView.RowTemplate.Clone();
                 row.CreateCells(DataGridView, values);
                 return Add(row);
+            }
+        }
+
+        /// <summary>
+        /// Check box columns get cells that keep their TrueValue and FalseValue, as .NET's do.
+        /// </summary>
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            DataGridViewCheckBoxColumn column = e.Column as DataGridViewCheckBoxColumn;
+            if (null != column && !(column.CellTemplate is CheckBoxCell))
+            {
+                CheckBoxCell cell = new CheckBoxCell();
+                cell.TrueValue = column.TrueValue;
+                cell.FalseValue = column.FalseValue;
+                column.CellTemplate = cell;
+            }
+            base.OnColumnAdded(e);
+        }
+
+        /// <summary>
+        /// Mono's check box cell stores the bool of a click and draws only bool values as checked;
+        /// a cell with a TrueValue here stores TrueValue or FalseValue and draws TrueValue checked.
+        /// </summary>
+        private class CheckBoxCell : DataGridViewCheckBoxCell
+        {
+            protected override void OnContentClick(DataGridViewCellEventArgs e)
+            {
+                if (null == TrueValue)
+                {
+                    base.OnContentClick(e);
+                }
+                else if (!ReadOnly)
+                {
+                    Value = Equals(Value, TrueValue) ? FalseValue : TrueValue;
+                }
+            }
+
+            protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
+                DataGridViewElementStates elementState, object value, object formattedValue, string errorText,
+                DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)
+            {
+                DataGridViewPaintParts parts = (null == TrueValue) ? paintParts : paintParts & ~DataGridViewPaintParts.ContentForeground;
+                base.Paint(graphics, clipBounds, cellBounds, rowIndex, elementState, value, formattedValue, errorText,
+                    cellStyle, advancedBorderStyle, parts);
+                if (null != TrueValue)
+                {
+                    Point location = new Point(cellBounds.X + (cellBounds.Width - 13) / 2, cellBounds.Y + (cellBounds.Height - 13) / 2);
+                    CheckBoxRenderer.DrawCheckBox(graphics, location, Equals(value, TrueValue)
+                        ? System.Windows.Forms.VisualStyles.CheckBoxState.CheckedNormal
+                        : System.Windows.Forms.VisualStyles.CheckBoxState.UncheckedNormal);
+                }
             }
         }
 

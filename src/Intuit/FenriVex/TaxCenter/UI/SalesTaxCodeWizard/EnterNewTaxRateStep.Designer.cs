@@ -568,9 +568,9 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
             if( itemName.Length > kMaximumTaxItemNameLength )
             {
                int entriesToRemove = itemName.Length - kMaximumTaxItemNameLength;
-               int startIndex = itemName.Length - groupLineSuffix.Length - entriesToRemove;
+               int startIndex = Math.Max( 0, itemName.Length - groupLineSuffix.Length - entriesToRemove );
                // Remove the specific number of entries past the group line suffix to allow for the group line suffix to
-               // be preserved.
+               // be preserved. When the suffix alone is too long, the name keeps its last characters.
                itemName = itemName.Remove( startIndex, entriesToRemove );
             }
          }

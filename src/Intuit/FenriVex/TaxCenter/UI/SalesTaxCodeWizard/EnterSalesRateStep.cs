@@ -1,6 +1,58 @@
+using Intuit.FenriVex.UTM;
+
 namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
 {
+    /// <summary>
+    /// Rate step for the new tax's sales side: the item it builds is the new code's sales item.
+    /// </summary>
     internal class EnterSalesRateStep : EnterNewTaxRateStep
     {
+        public EnterSalesRateStep()
+        {
+            InitializeComponent();
+            // Any of the agency's sales lines can be chosen. A new agency's step switches to the
+            // one line of the default return when it is shown.
+            UsingSingleLineSelection = false;
+        }
+
+        protected override TaxItem TargetTaxItem
+        {
+            get { return GetSelectedTaxCode().SalesTaxItem; }
+            set { GetSelectedTaxCode().SalesTaxItem = value; }
+        }
+
+        protected override SalesTaxReturnLine.SalesTaxLineType GenericTaxLineType
+        {
+            get { return SalesTaxReturnLine.SalesTaxLineType.TaxOnSales; }
+        }
+
+        protected override bool CanAddGroupLine(SalesTaxReturnGroupLine returnGroupLine)
+        {
+            return base.CanAddGroupLine(returnGroupLine) && returnGroupLine.IsTaxOnSales();
+        }
+
+        /// <summary>
+        /// A group line without a tax line reports only the taxable amount, so its item charges
+        /// no tax.
+        /// </summary>
+        protected override double ModifyRateForGroupLine(double originalRate, SalesTaxReturnGroupLine groupLine)
+        {
+            return (null == groupLine.TaxLine) ? 0.0 : originalRate;
+        }
+
+        #region Component Designer generated code
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EnterSalesRateStep));
+            resources.ApplyResources(this.m_TitleLabel, "m_TitleLabel");
+            resources.ApplyResources(this.m_NoRateAppliedCheckBox, "m_NoRateAppliedCheckBox");
+            resources.ApplyResources(this.m_TaxRateLabel, "m_TaxRateLabel");
+            resources.ApplyResources(this.m_MultiSelectTaxLinesLabel, "m_MultiSelectTaxLinesLabel");
+            resources.ApplyResources(this, "$this");
+            this.Name = "EnterSalesRateStep";
+        }
+
+        #endregion
     }
 }
