@@ -176,5 +176,20 @@ namespace TaxCenterUI.Tests
             Assert.Equal(new[] { 3.0, 0.0 }, group.TaxItems.Select(item => item.Rate));
             Assert.IsType<EnterPurchasesRateStep>(m_Wizard.CurrentStep);
         }
+
+        [Fact]
+        public void UntickingCollectOnSales_DropsTheSalesItemAlreadyEntered()
+        {
+            EnterNewAgency();
+            Find<CheckBox>("m_CollectTaxOnSaleCheckBox").Checked = true;
+            Find<CheckBox>("m_PayTaxOnPurchaseCheckBox").Checked = true;
+            m_Wizard.GotoNextStep();
+            Type("m_TaxRateTextBox", "2");
+            m_Wizard.GotoPreviousStep();
+            m_Wizard.GotoPreviousStep();
+            Find<CheckBox>("m_CollectTaxOnSaleCheckBox").Checked = false;
+
+            Assert.Null(m_Wizard.SelectedTaxCode.SalesTaxItem);
+        }
     }
 }

@@ -106,6 +106,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
                 {
                     wiz.RemoveStep(enterSalesRateStep);
                     enterSalesRateStep = null;
+                    wiz.SelectedTaxCode.SalesTaxItem = null;
                 }
             }
         }
@@ -153,6 +154,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
             {
                 wiz.RemoveStep(enterPurchasesRateStep);
                 enterPurchasesRateStep = null;
+                wiz.SelectedTaxCode.PurchaseTaxItem = null;
             }
 
             // Checking, quickly removing, or questioning the automatic automation of 
