@@ -392,6 +392,10 @@ namespace TaxCenterUI
                             }
                         }
                     }
+
+                    // Rows kept from the same return are restyled in place; Mono repaints them
+                    // only when asked.
+                    m_TaxReturnTable.Invalidate();
                 }
             }
         }

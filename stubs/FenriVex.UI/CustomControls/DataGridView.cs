@@ -33,8 +33,7 @@ namespace Intuit.FenriVex.UI.CustomControls
                 }
                 if (DataGridViewAutoSizeColumnMode.None == column.InheritedAutoSizeMode)
                 {
-                    column.Width = System.Math.Max(column.MinimumWidth,
-                        column.GetPreferredWidth(DataGridViewAutoSizeColumnMode.AllCells, true));
+                    AutoResizeColumn(column.Index, DataGridViewAutoSizeColumnMode.AllCells);
                     last = column;
                 }
                 total += column.Width;
@@ -71,6 +70,9 @@ namespace Intuit.FenriVex.UI.CustomControls
             PlaceMessage();
             m_MessageLabel.Visible = true;
             m_MessageLabel.BringToFront();
+            // Painted at once: while the dashboard's message filter runs, Mono does not repaint
+            // a label shown again.
+            m_MessageLabel.Refresh();
         }
 
         public void ClearMessage()
@@ -102,8 +104,28 @@ namespace Intuit.FenriVex.UI.CustomControls
             {
                 DataGridViewRow row = (DataGridViewRow)DataGridView.RowTemplate.Clone();
                 row.CreateCells(DataGridView, values);
+                // Mono's link cell loses UseColumnTextForLinkValue when cloned from the column's
+                // template, which leaves the column's link text out of new rows.
+                for (int i = 0; i < row.Cells.Count; i++)
+                {
+                    DataGridViewLinkColumn linkColumn = DataGridView.Columns[i] as DataGridViewLinkColumn;
+                    if (null != linkColumn)
+                    {
+                        ((DataGridViewLinkCell)row.Cells[i]).UseColumnTextForLinkValue = linkColumn.UseColumnTextForLinkValue;
+                    }
+                }
                 return Add(row);
             }
+        }
+
+        /// <summary>
+        /// Mono's grid raises CellDoubleClick for a double-click on a cell, never
+        /// CellContentDoubleClick; this raises both.
+        /// </summary>
+        protected override void OnCellDoubleClick(DataGridViewCellEventArgs e)
+        {
+            base.OnCellDoubleClick(e);
+            OnCellContentDoubleClick(e);
         }
 
         protected override void OnResize(System.EventArgs e)
