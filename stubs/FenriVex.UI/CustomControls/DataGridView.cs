@@ -128,6 +128,32 @@ namespace Intuit.FenriVex.UI.CustomControls
             OnCellContentDoubleClick(e);
         }
 
+        /// <summary>
+        /// Mono's grid makes the first cell current whenever it binds again: when its handle is
+        /// created and when its binding context changes. The cell current before stays current.
+        /// </summary>
+        protected override void OnHandleCreated(System.EventArgs e)
+        {
+            DataGridViewCell current = CurrentCell;
+            base.OnHandleCreated(e);
+            KeepCurrentCell(current);
+        }
+
+        protected override void OnBindingContextChanged(System.EventArgs e)
+        {
+            DataGridViewCell current = CurrentCell;
+            base.OnBindingContextChanged(e);
+            KeepCurrentCell(current);
+        }
+
+        private void KeepCurrentCell(DataGridViewCell current)
+        {
+            if (null != current && current != CurrentCell)
+            {
+                CurrentCell = current;
+            }
+        }
+
         protected override void OnResize(System.EventArgs e)
         {
             base.OnResize(e);
