@@ -45,8 +45,13 @@ namespace TaxCenterUI.Tests
 
         private void Tick(string gridName, int row)
         {
-            DataGridViewCheckBoxCell cell = Find<DataGridView>(gridName).Rows[row].Cells.OfType<DataGridViewCheckBoxCell>().Single();
+            DataGridView grid = Find<DataGridView>(gridName);
+            DataGridViewCheckBoxCell cell = grid.Rows[row].Cells.OfType<DataGridViewCheckBoxCell>().Single();
+            // As a click does: the cell is current and in edit, and the grid commits it on leaving.
+            grid.CurrentCell = cell;
+            grid.BeginEdit(false);
             cell.Value = cell.TrueValue;
+            grid.EndEdit();
         }
 
         private string[] Chain()

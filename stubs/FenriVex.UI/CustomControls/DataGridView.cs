@@ -1,5 +1,6 @@
 // Stand-in for the maker's custom grid: column sizing, a message shown over an empty grid, and check
 // box cells that keep their TrueValue and FalseValue.
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -151,6 +152,16 @@ namespace Intuit.FenriVex.UI.CustomControls
                 {
                     Value = Equals(Value, TrueValue) ? FalseValue : TrueValue;
                 }
+            }
+
+            /// <summary>
+            /// Mono's grid commits its current cell when it loses the focus, from an edited value
+            /// that a click here leaves false; the cell keeps the value its clicks set.
+            /// </summary>
+            public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle,
+                TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
+            {
+                return (null == TrueValue) ? base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter) : Value;
             }
 
             protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
