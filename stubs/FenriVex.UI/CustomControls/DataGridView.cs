@@ -107,13 +107,19 @@ namespace Intuit.FenriVex.UI.CustomControls
                 DataGridViewRow row = (DataGridViewRow)DataGridView.RowTemplate.Clone();
                 row.CreateCells(DataGridView, values);
                 // Mono's link cell loses UseColumnTextForLinkValue when cloned from the column's
-                // template, which leaves the column's link text out of new rows.
+                // template, which leaves the column's link text out of new rows, and Mono's image
+                // cell without a value draws an error image instead of the column's image.
                 for (int i = 0; i < row.Cells.Count; i++)
                 {
                     DataGridViewLinkColumn linkColumn = DataGridView.Columns[i] as DataGridViewLinkColumn;
+                    DataGridViewImageColumn imageColumn = DataGridView.Columns[i] as DataGridViewImageColumn;
                     if (null != linkColumn)
                     {
                         ((DataGridViewLinkCell)row.Cells[i]).UseColumnTextForLinkValue = linkColumn.UseColumnTextForLinkValue;
+                    }
+                    else if (null != imageColumn && null == row.Cells[i].Value)
+                    {
+                        row.Cells[i].Value = imageColumn.Image;
                     }
                 }
                 return Add(row);
