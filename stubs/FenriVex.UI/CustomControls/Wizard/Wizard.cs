@@ -215,7 +215,7 @@ namespace Intuit.FenriVex.UI.CustomControls.Wizard
         }
 
         /// <summary>
-        /// The names of the steps in the chain, first to last.
+        /// The steps in the chain, first to last.
         /// </summary>
         internal List<StepPanel> Steps()
         {
