@@ -339,8 +339,8 @@ namespace TaxCenterUI
                 double double1 = 0d;
                 double double2 = 0d;
                 // A failed parse leaves the value at 0, so an empty amount cell sorts as 0.
-                double.TryParse(e.CellValue1.ToString(), out double1);
-                double.TryParse(e.CellValue2.ToString(), out double2);
+                Util.TryParseCurrencyString(e.CellValue1.ToString(), out double1);
+                Util.TryParseCurrencyString(e.CellValue2.ToString(), out double2);
 
                 if (double1 < double2)
                 {

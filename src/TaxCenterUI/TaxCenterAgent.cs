@@ -28,6 +28,7 @@ namespace TaxCenterUI
             // Set the culture to be English-United Kingdom to ensure
             // correct date formatting
             Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-GB");
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
 
             // This only asserts. Empty metadata is still passed on, and the failed parse then
             // makes LaunchTaxCenter return IntPtr.Zero.

@@ -343,8 +343,10 @@ namespace TaxCenterUI
                     // populate the tax return table for highlighting
                     PopulateTaxReturnTable(taxItem.Agency);
 
-                    // get the selected tax return line
-                    SalesTaxReturnGroupLine groupLine = taxItem.Agency.Return.GroupLines[taxItem.ReturnLineID];
+                    // get the selected tax return line; an item whose line is not on its return
+                    // (already reported when its row was added) highlights no row
+                    SalesTaxReturnGroupLine groupLine = null;
+                    taxItem.Agency.Return.GroupLines.TryGetValue(taxItem.ReturnLineID, out groupLine);
 
                     //update return table selection
                     foreach (DataGridViewRow row in m_TaxReturnTable.Rows)
@@ -365,11 +367,13 @@ namespace TaxCenterUI
                                 // tax and taxable lines are highlighted
                                 DataGridViewCellStyle returnLineCellStyle =
                                     returnLineCell.Style;
-                                // && binds tighter than ||, so each null check guards only its own
-                                // id comparison. A row is highlighted when its id matches either
-                                // the tax line or the taxable line of the item's group line.
-                                if (null != groupLine.TaxLine && returnLineId == groupLine.TaxLine.Id ||
-                                    null != groupLine.TaxableLine && returnLineId == groupLine.TaxableLine.Id)
+                                // && binds tighter than ||, so each null check inside the
+                                // parentheses guards only its own id comparison. A row is
+                                // highlighted when its id matches either the tax line or the
+                                // taxable line of the item's group line.
+                                if (null != groupLine &&
+                                    (null != groupLine.TaxLine && returnLineId == groupLine.TaxLine.Id ||
+                                    null != groupLine.TaxableLine && returnLineId == groupLine.TaxableLine.Id))
                                 {
                                     returnLineCellStyle.BackColor =
                                         System.Drawing.SystemColors.Highlight;

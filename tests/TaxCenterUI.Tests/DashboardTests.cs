@@ -87,6 +87,21 @@ namespace TaxCenterUI.Tests
         }
 
         [Fact]
+        public void AccountsWidget_AmountDueSortsByAmountWithAnUnknownOneAsZero()
+        {
+            using (Dashboard dashboard = new Dashboard())
+            {
+                Grid grid = dashboard.Find<Grid>("m_TaxAgenciesTable");
+                DataGridViewCellMouseEventArgs click = new DataGridViewCellMouseEventArgs(3, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Raise(grid, "OnColumnHeaderMouseClick", click);
+                Assert.Equal(new[] { "Ministry of Finance", "Municipal Tax Office", "Receiver General" },
+                    grid.Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells[1].Value));
+                Raise(grid, "OnColumnHeaderMouseClick", click);
+                Assert.Equal("Receiver General", grid.Rows[0].Cells[1].Value);
+            }
+        }
+
+        [Fact]
         public void AccountsWidget_NoVisibleAgenciesShowsTheMessage()
         {
             using (Dashboard dashboard = new Dashboard(Regex.Replace(Dashboard.SampleData, "<Agency Id=\"20[123]\"", "$0 IsHidden=\"true\"")))
@@ -133,6 +148,21 @@ namespace TaxCenterUI.Tests
                 Assert.Equal("Receiver General - GST/HST Return", dashboard.Find<Label>("m_TaxReturnTitleLabel").Text);
                 Assert.Equal(new[] { "106", "106A" }, Highlighted(lines));
                 Assert.Empty(dashboard.Find<Grid>("m_SalesTaxItemsTable").SelectedRows);
+            }
+        }
+
+        [Fact]
+        public void SetupWidget_ItemWhoseLineIsNotOnItsReturnHighlightsNoLine()
+        {
+            using (Dashboard dashboard = new Dashboard(Dashboard.SampleData.Replace("ReturnLine=\"12\"", "ReturnLine=\"99\"")))
+            {
+                Grid codes = dashboard.Find<Grid>("m_SalesTaxCodesTable");
+                Grid purchases = dashboard.Find<Grid>("m_PurchaseTaxItemsTable");
+                codes.CurrentCell = codes.Rows[Row(codes, 0, "GP")].Cells[0];
+                purchases.Rows[Row(purchases, 0, "PST (Purchases)")].Selected = true;
+
+                Assert.Equal("Ministry of Finance - PST Return", dashboard.Find<Label>("m_TaxReturnTitleLabel").Text);
+                Assert.Empty(Highlighted(dashboard.Find<Grid>("m_TaxReturnTable")));
             }
         }
 

@@ -66,6 +66,15 @@ namespace TaxCenterUI.Tests
         }
 
         [Fact]
+        public void Open_WithoutAProxyAllowsNoFlow()
+        {
+            TaxCodeSetupWizard wizard = new TaxCodeSetupWizard();
+
+            Assert.IsType<IntroductionStep>(wizard.CurrentStep);
+            Assert.All(FlowButtons, name => Assert.False(Find<RadioButton>(wizard, name).Enabled));
+        }
+
+        [Fact]
         public void NextWithNoFlow_WarnsAndStays()
         {
             TaxCodeSetupWizard wizard = new TaxCodeSetupWizard(m_App);

@@ -1,5 +1,6 @@
 // Stand-in for the maker's custom grid: column sizing, a message shown over an empty grid, and check
 // box cells that keep their TrueValue and FalseValue.
+using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -184,6 +185,46 @@ namespace Intuit.FenriVex.UI.CustomControls
                         ? System.Windows.Forms.VisualStyles.CheckBoxState.CheckedNormal
                         : System.Windows.Forms.VisualStyles.CheckBoxState.UncheckedNormal);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Mono's grid sorts by the cells' text and never raises SortCompare. The rows are sorted
+        /// again here: where a SortCompare handler decides, by its result, reversed when
+        /// descending, as .NET's grid does; elsewhere they keep the order Mono gave them.
+        /// </summary>
+        public override void Sort(DataGridViewColumn dataGridViewColumn, ListSortDirection direction)
+        {
+            base.Sort(dataGridViewColumn, direction);
+            if (null == DataSource && 1 < Rows.Count)
+            {
+                typeof(DataGridViewRowCollection).GetMethod("Sort", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(Rows, new object[] { new SortCompareComparer(this, dataGridViewColumn, direction) });
+                Invalidate();
+            }
+        }
+
+        private class SortCompareComparer : IComparer
+        {
+            private readonly DataGridView m_Grid;
+            private readonly DataGridViewColumn m_Column;
+            private readonly int m_Direction;
+
+            public SortCompareComparer(DataGridView grid, DataGridViewColumn column, ListSortDirection direction)
+            {
+                m_Grid = grid;
+                m_Column = column;
+                m_Direction = (ListSortDirection.Ascending == direction) ? 1 : -1;
+            }
+
+            public int Compare(object x, object y)
+            {
+                DataGridViewRow row1 = (DataGridViewRow)x;
+                DataGridViewRow row2 = (DataGridViewRow)y;
+                DataGridViewSortCompareEventArgs e = new DataGridViewSortCompareEventArgs(m_Column,
+                    row1.Cells[m_Column.Index].Value, row2.Cells[m_Column.Index].Value, row1.Index, row2.Index);
+                m_Grid.OnSortCompare(e);
+                return e.Handled ? e.SortResult * m_Direction : row1.Index.CompareTo(row2.Index);
             }
         }
 

@@ -36,7 +36,7 @@ namespace Intuit.FenriVex.UI.InterOpUtils
 
         public static bool TryParseCurrencyString(string text, out double value)
         {
-            value = double.NaN;
+            value = 0d;
             if (string.IsNullOrEmpty(text))
             {
                 return false;

@@ -249,7 +249,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
                            SalesTaxReturnGroupLine currentGroupLine = currentGroupLinePair.Value;
                            if( CanAddGroupLine( currentGroupLine ) )
                            {
-                              m_MultipleReturnLineSelectTable.Rows.Add( currentGroupLine.Id.ToString( System.Globalization.CultureInfo.InvariantCulture ),
+                              m_MultipleReturnLineSelectTable.Rows.Add( currentGroupLine.Id,
                                                                         m_TaxReturnLineSelectedColumn.FalseValue.ToString(),
                                                                         currentGroupLine.Description );
 
@@ -499,7 +499,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
          short id = -1;
          
          // Defense: shouldn't need this since we don't allow editing of the ID column, but just in case.
-         if( Int16.TryParse( row.Cells[m_TaxReturnLineIdColumn.Name].Value as string, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out id ) )
+         if( Int16.TryParse( Convert.ToString( row.Cells[m_TaxReturnLineIdColumn.Name].Value, System.Globalization.CultureInfo.InvariantCulture ), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out id ) )
          {
             groupLine = wizard.SelectedAgency.Return.GroupLines[id];
          }

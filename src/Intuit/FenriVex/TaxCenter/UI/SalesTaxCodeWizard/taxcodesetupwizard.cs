@@ -123,9 +123,10 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
 
             // Read user permissions data from host application
             String xmlUserPermissions;
-            // If the host gives no permission data, or the XML fails to parse, every flow stays at
-            // the default of false from UserPermissions.
-            if (HostApplication.GetData((int)GetDataRequestId.SALES_TAX_PERMISSIONS, out xmlUserPermissions))
+            // Without a proxy (the parameterless constructor), if the host gives no permission data,
+            // or if the XML fails to parse, every flow stays at the default of false from
+            // UserPermissions.
+            if (null != m_HostApplication && HostApplication.GetData((int)GetDataRequestId.SALES_TAX_PERMISSIONS, out xmlUserPermissions))
             {
                 try
                 {
