@@ -200,7 +200,6 @@ namespace Intuit.FenriVex.UI.CustomControls
             {
                 typeof(DataGridViewRowCollection).GetMethod("Sort", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .Invoke(Rows, new object[] { new SortCompareComparer(this, dataGridViewColumn, direction) });
-                Invalidate();
             }
         }
 
