@@ -34,10 +34,8 @@ namespace TaxCenterUI
             // makes LaunchTaxCenter return IntPtr.Zero.
             Intuit.FenriVex.UI.InterOpUtils.Operations.Manager.DBG_ASSERT_MSG(!string.IsNullOrEmpty(strMetaData), "Meta data parameter is empty");
             
-            IntPtr hwnd = IntPtr.Zero;
             // IntPtr.Zero tells the host that creating the form or parsing the metadata failed.
-            hwnd = m_controller.LaunchTaxCenter(strMetaData);
-            return hwnd;
+            return m_controller.LaunchTaxCenter(strMetaData);
         }
 
         public int HandleNotification(string message)

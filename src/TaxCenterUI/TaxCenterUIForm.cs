@@ -127,13 +127,13 @@ namespace TaxCenterUI
             switch (widgetType.ToUpper())
             {
                 case "LIST":
-                    w = (IWidget)m_TaxAccountsWidget;
+                    w = m_TaxAccountsWidget;
                     // Dictionary.Add throws ArgumentException if widgetId is already registered,
                     // so each id can be initialized only once.
                     m_mapId2Widget.Add(widgetId, m_TaxAccountsWidget);
                 break;
                 case "TAXSETUP":
-                    w = (IWidget)m_TaxSetupWidget;
+                    w = m_TaxSetupWidget;
                     m_mapId2Widget.Add(widgetId, m_TaxSetupWidget);
                 break;
                 default:

@@ -164,7 +164,7 @@ namespace Intuit.FenriVex.UTM
                         break;
                     case AccountTypes.AR_OTHERCURLIABILITIES:
                         {
-                            AcTypeDispStr = (String)Intuit.FenriVex.TaxCenter.UI.Properties.Resources.AR_OTHERCURLIABILITIES;
+                            AcTypeDispStr = Intuit.FenriVex.TaxCenter.UI.Properties.Resources.AR_OTHERCURLIABILITIES;
                         }
                         break;
                     default:
