@@ -172,7 +172,7 @@ namespace TaxCenterUI
             Application.DoEvents();
             // With -1 the settings are reloaded before any widget refreshes, so widgets read the
             // new configuration. An id that was never registered is ignored.
-            if (-1 == widgetId)
+            if ((int)TaxCenterController.RequestId.ALL_WIDGETS == widgetId)
             {
                 LoadSalesTaxConfiguration();                
                 foreach (KeyValuePair<Int32,IWidget> p in m_mapId2Widget)

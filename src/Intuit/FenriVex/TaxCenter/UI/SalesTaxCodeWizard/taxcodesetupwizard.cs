@@ -400,10 +400,10 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
                     // A name longer than 20 characters is reported through VERIFY and cut to its
                     // first 20 characters. For example, a 25-character name keeps characters 0 to
                     // 19.
-                    if (false == Operations.Manager.VERIFY(value.Length <= 20))
+                    if (false == Operations.Manager.VERIFY(value.Length <= SpecifyTaxNameStep.MAX_TAX_NAME_LENGTH))
                     {
                         // Limit the new tax name to 20 characters
-                        sNewTaxName = sNewTaxName.Substring(0, 20);
+                        sNewTaxName = sNewTaxName.Substring(0, SpecifyTaxNameStep.MAX_TAX_NAME_LENGTH);
                     }
                     Data[DataIds.NEW_TAX_NAME] = sNewTaxName;
                 }
