@@ -216,11 +216,11 @@ namespace Intuit.FenriVex.UTM
 				}
 				else if (1 == TmpSalesTaxItem.ItemCount)
 				{
-					TaxItem somethingTaxy = TmpSalesTaxItem.GetFirstTaxItem();
+					TaxItem onlyTaxItem = TmpSalesTaxItem.GetFirstTaxItem();
 					
-					if (somethingTaxy.IsTaxOnSales())
+					if (onlyTaxItem.IsTaxOnSales())
 					{
-						SalesTaxItem = somethingTaxy;
+						SalesTaxItem = onlyTaxItem;
 					}
 				}
 			}
@@ -241,12 +241,12 @@ namespace Intuit.FenriVex.UTM
 				}
 				else if (1 == TmpPurchaseTaxItem.ItemCount)
 				{
-					TaxItem somethingTaxy = TmpPurchaseTaxItem.GetFirstTaxItem();
+					TaxItem onlyTaxItem = TmpPurchaseTaxItem.GetFirstTaxItem();
 					
 					// Only a purchase-type single member replaces the group.
-					if (somethingTaxy.IsTaxOnPurchases())
+					if (onlyTaxItem.IsTaxOnPurchases())
 					{
-						PurchaseTaxItem = somethingTaxy;
+						PurchaseTaxItem = onlyTaxItem;
 					}
 				}
 			}
