@@ -1,5 +1,4 @@
 // Stand-in for the maker's interop library: control lookup and number parsing and formatting.
-using System;
 using System.Globalization;
 using System.Windows.Forms;
 
