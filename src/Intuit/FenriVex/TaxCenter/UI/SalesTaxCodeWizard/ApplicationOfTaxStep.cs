@@ -203,7 +203,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
             // by the user after the tax codes are created. refer to: 235205       
         }
 
-        private void ShowAdvancedSectionComboBox_CheckedChanged(object sender, EventArgs e)
+        private void ShowAdvancedSectionCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             m_AdvancedSectionPanel.Visible = m_ShowAdvancedSectionCheckBox.Checked;
         }
@@ -758,7 +758,7 @@ namespace Intuit.FenriVex.TaxCenter.UI.SalesTaxCodeWizard
             this.m_ShowAdvancedSectionCheckBox.Name = "m_ShowAdvancedSectionCheckBox";
             this.m_ShowAdvancedSectionCheckBox.UseVisualStyleBackColor = true;
             this.m_ShowAdvancedSectionCheckBox.VisibleChanged += new System.EventHandler(this.ShowAdvancedSectionCheckBox_VisibleChanged);
-            this.m_ShowAdvancedSectionCheckBox.CheckedChanged += new System.EventHandler(this.ShowAdvancedSectionComboBox_CheckedChanged);
+            this.m_ShowAdvancedSectionCheckBox.CheckedChanged += new System.EventHandler(this.ShowAdvancedSectionCheckBox_CheckedChanged);
             // 
             // m_TaxCreditInfoLinkLabel
             // 
